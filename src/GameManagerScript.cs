@@ -220,48 +220,48 @@ public class GameManagerScript : MonoBehaviour
 
 
 
-        // The lifetime kill total is saved before the thresholds are checked. These thresholds use
-        // a strict >, so 50 kills does not unlock the 50 achievement.
+        // The lifetime kill total is saved before the thresholds are checked; each unlocks at its
+        // number, so 50 kills unlocks the 50 achievement.
         PlayerPrefs.SetInt("TotalKilled", PlayerPrefs.GetInt("TotalKilled") + flykilled);
         if (Social.localUser.authenticated)
         {
             // check for achievements
-            if (PlayerPrefs.GetInt("TotalKilled") > 50)
+            if (PlayerPrefs.GetInt("TotalKilled") >= 50)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_TOTAL_50_PLACEHOLDER", 100, (bool success) =>
                 {
 
                 });
             }
-            if (PlayerPrefs.GetInt("TotalKilled") > 100)
+            if (PlayerPrefs.GetInt("TotalKilled") >= 100)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_TOTAL_100_PLACEHOLDER", 100, (bool success) =>
                 {
 
                 });
             }
-            if (PlayerPrefs.GetInt("TotalKilled") > 200)
+            if (PlayerPrefs.GetInt("TotalKilled") >= 200)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_TOTAL_200_PLACEHOLDER", 100, (bool success) =>
                 {
 
                 });
             }
-            if (PlayerPrefs.GetInt("TotalKilled") > 500)
+            if (PlayerPrefs.GetInt("TotalKilled") >= 500)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_TOTAL_500_PLACEHOLDER", 100, (bool success) =>
                 {
 
                 });
             }
-            if (PlayerPrefs.GetInt("TotalKilled") > 2500)
+            if (PlayerPrefs.GetInt("TotalKilled") >= 2500)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_TOTAL_2500_PLACEHOLDER", 100, (bool success) =>
                 {
 
                 });
             }
-            if (PlayerPrefs.GetInt("TotalKilled") > 10000)
+            if (PlayerPrefs.GetInt("TotalKilled") >= 10000)
             {
                 Social.ReportProgress("ACHIEVEMENT_ID_TOTAL_10000_PLACEHOLDER", 100, (bool success) =>
                 {
@@ -343,6 +343,7 @@ public class GameManagerScript : MonoBehaviour
         GameObject.Find("InvasionText").GetComponent<Text>().text = flyCount + " / 5";
 
 
+        GameObject.Find("FlySpawner").GetComponent<FlySpawner>().coinsChancePer1000 = (int)levelData[levelID][4];
         GameObject.Find("FlySpawner").GetComponent<FlySpawner>().spawnDensity =     levelData[levelID][3];
         GameObject.Find("FlySpawner").GetComponent<FlySpawner>().standardStayRange = new Vector2(levelData[levelID][1], levelData[levelID][2]);
         GameObject.Find("FlySpawner").GetComponent<FlySpawner>().standardSpeed =     levelData[levelID][0];

@@ -232,7 +232,7 @@ public class MenuManager : MonoBehaviour {
 		PlayerPrefs.SetInt ("TotalCoins", PlayerPrefs.GetInt ("TotalCoins") + (int)odul.Amount);
 
 		if (Social.localUser.authenticated) {
-			Social.ReportScore (PlayerPrefs.GetInt ("TotalCoins"), "YOUR_LEADERBOARD_ID", (bool success) => {
+			Social.ReportScore (PlayerPrefs.GetInt ("TotalCoins"), "LEADERBOARD_ID_COINS_PLACEHOLDER", (bool success) => {
 			});
 		}
 	}

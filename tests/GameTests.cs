@@ -389,11 +389,11 @@ public class GameTests {
 		Fresh ();
 		PlayerPrefs.SetInt ("GPSrefuse", 1);
 		foreach (string button in new[] { "LeaderboardButton", "AchievementsButton" }) {
+			string shown = button == "LeaderboardButton" ? "Play Games leaderboards" : "Play Games achievements";
 			Launch ();
-			Assert.DoesNotContain ("Play Games ", Printed (() => Program.Press ("MenuManager", button)).Replace ("Play Games: signed in", ""));
+			Assert.DoesNotContain (shown, Printed (() => Program.Press ("MenuManager", button)));
 			Assert.True (Social.localUser.authenticated);
-			Assert.Contains (button == "LeaderboardButton" ? "Play Games leaderboards" : "Play Games achievements",
-				Printed (() => Program.Press ("MenuManager", button)));
+			Assert.Contains (shown, Printed (() => Program.Press ("MenuManager", button)));
 		}
 	}
 

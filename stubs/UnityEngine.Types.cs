@@ -142,10 +142,9 @@ namespace UnityEngine {
 		public Sprite sprite;
 	}
 
+	// No animation runs here.
 	public class Animator : Component {
-		public string playing;
-
-		public void Play (string stateName) => playing = stateName;
+		public void Play (string stateName) { }
 		public void SetInteger (string name, int value) { }
 	}
 

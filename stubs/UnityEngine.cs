@@ -56,7 +56,6 @@ namespace UnityEngine {
 			Engine.scene.Add (this);
 		}
 
-		public bool activeSelf => active;
 		public bool activeInHierarchy => active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 		public void SetActive (bool value) => active = value;
@@ -174,8 +173,8 @@ namespace UnityEngine {
 		public static void Touch (float x, float y) => touch = new Vector2 (x, y);
 
 		public static void Frame () {
-			if (touch is Vector2 t && Camera.main) {
-				Vector3 cam = Camera.main.transform.position;
+			if (touch is Vector2 t && Camera.main is Camera camera) {
+				Vector3 cam = camera.transform.position;
 				Input.mousePosition = new Vector3 (t.x - cam.x, t.y - cam.y, 0f);
 				Input.touched = true;
 			}

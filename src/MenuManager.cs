@@ -130,10 +130,12 @@ public class MenuManager : MonoBehaviour {
 	}
 		
 	public void PlayButton(){
-		// Ignores repeated taps while the slide into the game is running.
+		// Ignores repeated taps while the slide into the game is running, and takes over from a
+		// slide back to the menu that has not ended, which would otherwise cancel it out.
 		if (!menufade) {
 			GamePanel.SetActive (true);
 			menufade = true;
+			gamefade = false;
 
 			GameObject.Find ("Quad").GetComponent<GradientScript> ().reColor ();
 

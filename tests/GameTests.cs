@@ -133,6 +133,14 @@ public class GameTests {
 		Assert.True (Menu.onGame);
 		Assert.Null (GameObject.Find ("MenuPanel"));
 		Assert.Equal (new Vector3 (0f, -6.5f, 0f), GameObject.Find ("SwatterObject").transform.position);
+
+		// Play pressed while the menu still slides back after a round.
+		Miss ();
+		Miss ();
+		Miss ();
+		Program.Press ("MenuManager", "PlayButton");
+		Until (() => Menu.onGame);
+		Assert.Equal (0.0, Get<RectTransform> ("GamePanel").anchoredPosition.y, 3);
 	}
 
 	[Fact]

@@ -146,9 +146,8 @@ public class GameManagerScript : MonoBehaviour
         GameObject.Find("ScoreText").GetComponent<Text>().text = "" + flykilled;
         // The bar is full at 5 flies, but the round only ends at 6, so a full bar still means
         // alive.
-        GameObject.Find("InvasionBar").GetComponent<Image>().fillAmount = ((float)flyCount/(float)InvasionLimit);
-        // The label hardcodes 5; keep it in step with InvasionLimit.
-        GameObject.Find("InvasionText").GetComponent<Text>().text = flyCount + " / 5";
+        GameObject.Find("InvasionBar").GetComponent<Image>().fillAmount = ((float)flyCount/InvasionLimit);
+        GameObject.Find("InvasionText").GetComponent<Text>().text = flyCount + " / " + InvasionLimit;
 
         if (flyCount >= InvasionLimit+1)
         {
@@ -340,7 +339,7 @@ public class GameManagerScript : MonoBehaviour
 
         GameObject.Find("SwatterObject").GetComponent<SwatterScript>().RESET();
 
-        GameObject.Find("InvasionText").GetComponent<Text>().text = flyCount + " / 5";
+        GameObject.Find("InvasionText").GetComponent<Text>().text = flyCount + " / " + InvasionLimit;
 
 
         GameObject.Find("FlySpawner").GetComponent<FlySpawner>().coinsChancePer1000 = (int)levelData[levelID][4];

@@ -114,8 +114,7 @@ public class FlyScript : MonoBehaviour {
 			rand_y = Random.Range (yLimit.x, yLimit.y);
 		}
 
-		Vector2 newTarget = new Vector2 (rand_x,rand_y);
-		targetPos = newTarget;
+		targetPos = new Vector2 (rand_x,rand_y);
 		GetComponent<AudioSource>().Play();
 		GetComponent<AudioSource>().volume = PlayerPrefs.GetInt("Effect");
 		stayTime = Random.Range (stayRange.x, stayRange.y);

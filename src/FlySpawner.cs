@@ -49,7 +49,7 @@ public class FlySpawner : MonoBehaviour {
         int i = Random.Range (0, 1000);
         if (i < coinsChancePer1000) 
         {
-            GameObject newFly = (GameObject)Instantiate (fly [0], new Vector3 (spawnX, spawnY, 0), Quaternion.Euler (new Vector3 (0, 0, 0)));
+            Instantiate (fly [0], new Vector3 (spawnX, spawnY, 0), Quaternion.Euler (new Vector3 (0, 0, 0)));
         }
         else 
         {

@@ -14,6 +14,6 @@ namespace Com.Google.Android.Gms.Common.Api
         /// <summary>
         /// Called with the result once it is available.
         /// </summary>
-        void onResult(R arg_Result_1);
+        void onResult(R result);
     }
 }
